@@ -3,8 +3,8 @@ namespace VelroRex
     using System.Configuration;
     using System.Web;
 
-    using Microsoft.Practices.Unity;
-    using Microsoft.Practices.Unity.Configuration;
+    using Unity;
+    using Unity.Configuration;
 
     public class Dependency
     {
