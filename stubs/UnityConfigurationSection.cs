@@ -1,4 +1,4 @@
-// Stand-in for the Unity.Configuration package, which is not served here.
+// Stand-in for the Unity.Configuration package.
 namespace Unity.Configuration
 {
     using System;
@@ -29,9 +29,7 @@ namespace Unity.Configuration
         public void Configure(IUnityContainer container)
         {
             foreach (var register in Element.Elements("register"))
-            {
                 container.RegisterType(Type.GetType((string)register.Attribute("type")), Type.GetType((string)register.Attribute("mapTo")), (string)register.Attribute("name"), null);
-            }
         }
     }
 }

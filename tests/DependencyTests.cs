@@ -16,7 +16,7 @@ namespace VelroRex.Tests
         [Fact]
         public void ResolvesFromEachSource()
         {
-            // Config checks first: on Mono, System.Web hides App.config.
+            Assert.Same(Dependency.Container, Dependency.Container);
             Assert.IsType<NumberFormatInfo>(Dependency.Resolve<IFormatProvider>());
             Assert.IsType<DateTimeFormatInfo>(Dependency.Resolve<IFormatProvider>(Format.Dates));
 

@@ -41,11 +41,11 @@ namespace VelroRex
                     {
                         IUnityContainer container = new UnityContainer();
                         Register(container);
-                        return container;
+                        return _container = container;
                     }
-                    catch
+                    catch (System.Exception e)
                     {
-                        return null;                        
+                        throw new System.InvalidOperationException("No Unity container found", e);
                     }
                 }
 
