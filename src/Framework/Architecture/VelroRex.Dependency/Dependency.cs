@@ -49,19 +49,19 @@ namespace VelroRex
                     }
                 }
 
-                var container_accessor = httpContext.ApplicationInstance as IContainerAccessor;
-                if (container_accessor == null)
+                var containerAccessor = httpContext.ApplicationInstance as IContainerAccessor;
+                if (containerAccessor == null)
                 {
                     return null;
                 }
 
-                var container_instance = container_accessor.Container;
-                if (container_instance == null)
+                var containerInstance = containerAccessor.Container;
+                if (containerInstance == null)
                 {
                     throw new System.InvalidOperationException("No Unity container found");
                 }
 
-                return container_instance;
+                return containerInstance;
             }
 
             set { _container = value; }
